@@ -72,7 +72,7 @@ void Frame() {
 
 // the scene of each level, as the editor would hold it
 void Build(string level) {
-	ui = new GameObject("UI").AddComponent<funcionesUI>();
+	if (level != "loading") ui = new GameObject("UI").AddComponent<funcionesUI>();
 	if (level == "menu") {
 		(ui.MainMenuM, ui.LevelSelectM) = (new GameObject("main menu"), new GameObject("level select"));
 		(ui.moregamesWEB, ui.moregamesAndroid) = ("https://example.com/games", "https://example.com/games/android");
@@ -89,8 +89,9 @@ void Build(string level) {
 	createlevel track = (world = new GameObject("World")).AddComponent<createlevel>();
 	(track.levelImagen, track.piezasDelNivel, track.piezas) = (image, string.Empty, new[] { road });
 	(track.shadowColor, track.shadowColorTransparencia) = (new Color(0.4f, 0.4f, 0.6f), new Color(0.7f, 0.7f, 0.8f));
-	Strip("bridge", null, 10, 10).transform.localPosition = new Vector3(15, 6, 0);
-	GameObject.Find("bridge").AddComponent<MeshCollider>();
+	GameObject bridge = Strip("bridge", null, 10, 10);
+	bridge.transform.localPosition = new Vector3(15, 6, 0);
+	bridge.AddComponent<MeshCollider>();
 	GameObject sun = new GameObject("sun");
 	sun.transform.localRotation = Quaternion.Euler(80, 0, 0);
 	new GameObject("GameManager").AddComponent<GameManager>().sun = sun.transform;
