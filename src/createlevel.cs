@@ -108,18 +108,18 @@ public class createlevel : MonoBehaviour {
 }
 	/// <summary>
 	/// tablar is a running sum of (red - 0.5) * IntensidadDeCurvas, and the sum carries on from one
-	/// row to the next. For example, red 0.75 with intensity 1 adds 0.25. Rows are 2047 apart, so
-	/// column 2047 is never read, and the entries past 2047*128 stay zero.
+	/// row to the next. For example, red 0.75 with intensity 1 adds 0.25. Rows are 2048 apart, as
+	/// distort reads them.
 	/// </summary>
 	void readImage(){ // lee a tablar los datos del terreno para poder decir donde esta el jugador con respecto a la pista
 		float ant=0;
 		tablar=new float[2048*128];
 		tablar[0]=(levelImagen.GetPixel(0,0).r-0.5f)*IntensidadDeCurvas;
 		for(int fil=0; fil<128; fil++){
-			for(int i=0; i<2047; i++){
+			for(int i=0; i<2048; i++){
 			
-				tablar[i+2047*fil]=((levelImagen.GetPixel(i,fil).r-0.5f)*IntensidadDeCurvas)+ant;
-				ant=tablar[i+2047*fil];
+				tablar[i+2048*fil]=((levelImagen.GetPixel(i,fil).r-0.5f)*IntensidadDeCurvas)+ant;
+				ant=tablar[i+2048*fil];
 			}
 		}
 	} 

@@ -43,10 +43,10 @@ public class distort : MonoBehaviour {
 		Color[] vcolors=new Color[vertices.Length];
 
 			for (int i=0; i<vertices.Length; i++) {
-				// z is read after y has already been replaced, so it is the world y of the changed
-				// vertex.
-				vertices[i].y=-child.transform.TransformPoint(vertices[i]).z; // para saber la rotacion de los vertices transformados
-				vertices[i].z=child.transform.TransformPoint(vertices[i]).y;
+				// y and z are both read from the world position of the vertex before it is changed.
+				Vector3 transformado=child.transform.TransformPoint(vertices[i]);
+				vertices[i].y=-transformado.z; // para saber la rotacion de los vertices transformados
+				vertices[i].z=transformado.y;
 				// There are 8.56 texture pixels per world unit: x = 100 gives pixel 856. lugar is
 				// already a whole number, so giro is just tablar at |lugar|.
 				float lugar=Mathf.FloorToInt(child.transform.TransformPoint(vertices[i]).x*8.56f)%(2048*(level.height*createlevel.lapsS)); // saber la posicion del modelo frente a la textura para hacer una curva precisa i es la posicion en x del modelo
@@ -57,9 +57,9 @@ public class distort : MonoBehaviour {
 			
 			
 		
-			// Row = nipos/2048. The red value is centred and scaled by 10: red 0.6 with intensity
-			// 1 gives (0.6 - 0.5) * 10 = 1.
-			float x=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).r*intensidadecurvas,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).r*intensidadecurvas,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10;
+			// Row = nipos/2048. The red value is centred, then scaled by 10 and the intensity: red
+			// 0.6 with intensity 1 gives (0.6 - 0.5) * 10 = 1.
+			float x=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).r,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).r,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10*intensidadecurvas;
 			float z=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).g,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).g,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10;
 				Vector3 pos=vertices[i];
 

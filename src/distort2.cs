@@ -136,7 +136,7 @@ public class distort2 : MonoBehaviour {
 			RaycastHit rh;
 			// The start point is pushed 0.001 along the normal so the ray does not hit the
 			// vertex's own surface. The ray is cast toward the sun.
-			bool shadow=Physics.Raycast(transform.TransformPoint(vertices[i]+mesh.normals[i]*0.001f),-sundir,out rh);
+			bool shadow=Physics.Raycast(child.TransformPoint(vertices[i]+mesh.normals[i]*0.001f),-sundir,out rh);
 			// This bound check keeps the three triangle reads inside mesh.triangles.
 			if(shadow &&rh.triangleIndex!=-1 && rh.triangleIndex*3<mesh.triangles.Length){
 				int trindex=rh.triangleIndex;
@@ -177,9 +177,9 @@ public class distort2 : MonoBehaviour {
 			if(mesh.colors.Length>1){
 				vcolors[i].a=mesh.colors[i].a;
 			}
-			// wait is never reset. The first 1001 vertices run in one frame, and after that each
-			// vertex takes a frame of its own.
+			// About a thousand vertices are done each frame.
 			if(wait>1000){
+				wait=0;
 				yield return null;
 			}
 			wait=wait+1;

@@ -95,10 +95,11 @@ public class JobTests {
 		prefab.AddComponent<distort>().worldSize = 2;
 		Strip("side", prefab.transform, 10).transform.localPosition = new Vector3(5, 3, 4);
 		createlevel level = World(0.6f, 0.7f, "1", prefab);
+		level.IntensidadDeCurvas = 2;
 		Host.Frame(0.1f);
 		Transform piece = level.transform.GetChild(0), side = piece.GetChild(0);
-		AssertNear(new Vector3(1.9165f, -4.77f, 0.5f), piece.GetComponent<MeshFilter>().mesh.vertices[0]);
-		AssertNear(new Vector3(-2.181f, 7.28f, -3.5f), side.GetComponent<MeshFilter>().mesh.vertices[0]);
+		AssertNear(new Vector3(7.033f, -4.34f, 0.5f), piece.GetComponent<MeshFilter>().mesh.vertices[0]);
+		AssertNear(new Vector3(-7.162f, 9.26f, 12.5f), side.GetComponent<MeshFilter>().mesh.vertices[0]);
 		Assert.Equal(new Vector3(5, 0, 0), side.localPosition);
 		Assert.NotNull(side.GetComponent<MeshCollider>());
 		Assert.Equal(new Vector3(2, 2, 2), prefab.transform.localScale);
@@ -142,6 +143,13 @@ public class JobTests {
 			block.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { renderQueue = 2000 }, new Material { renderQueue = 3000 } };
 			block.AddComponent<distort2>();
 		}
+		// a child with a roof of its own, shaded where it stands and not where its parent stands
+		GameObject top = new GameObject("top");
+		(top.transform.parent, top.transform.localPosition) = (rock.transform, new Vector3(20, 0, 0));
+		top.AddComponent<MeshFilter>().sharedMesh = new Mesh {
+			vertices = new[] { new Vector3(10, 0, 0), new Vector3(7, 5, -5), new Vector3(13, 5, -5), new Vector3(10, 5, 5) },
+			normals = Enumerable.Repeat(Vector3.up, 4).ToArray(), triangles = new[] { 1, 2, 3 } };
+		top.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { renderQueue = 2000 } };
 		Host.Frame(0.1f);
 		Assert.True(cube.GetComponent<MeshCollider>().convex && cube.GetComponent<MeshCollider>().isTrigger);
 		Assert.False(rock.GetComponent<MeshCollider>().convex || rock.GetComponent<MeshCollider>().isTrigger);
@@ -149,6 +157,7 @@ public class JobTests {
 		Assert.Equal(new Color(1, 0.5f, 1), colors[0]);
 		Assert.Equal(new Color(0.5f, 1, 1), colors[1]);
 		Assert.Equal(Color.white, colors[2]);
+		Assert.Equal(new Color(1, 0.5f, 1), top.GetComponent<MeshFilter>().mesh.colors[0]);
 	}
 
 	[Fact]
