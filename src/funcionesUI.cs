@@ -67,7 +67,7 @@ public class funcionesUI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(loadlevel){
-			if(WebGLLevelStreaming.CanStreamedLevelBeLoaded(leveltoload)){
+			if(Application.CanStreamedLevelBeLoaded(leveltoload)){
 				Application.LoadLevel(leveltoload);
 				loadlevel=false;
 			}
@@ -82,7 +82,7 @@ public class funcionesUI : MonoBehaviour {
 				}
 				if(loadingbar!=null ){
 					// The bar's x scale is the stream progress, from 0 to 1.
-					loadingbar.transform.localScale=new Vector3(WebGLLevelStreaming.GetStreamProgressForLevel(leveltoload),1,1);
+					loadingbar.transform.localScale=new Vector3(Application.GetStreamProgressForLevel(leveltoload),1,1);
 				}
 			}
 		}

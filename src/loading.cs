@@ -29,14 +29,14 @@ public class loading : MonoBehaviour {
 		if(delay>=8){
 		
 
-			if(WebGLLevelStreaming.CanStreamedLevelBeLoaded(GameManager.levelnum) && !levelcargado ){
+			if(Application.CanStreamedLevelBeLoaded(GameManager.levelnum) && !levelcargado ){
 
 				Admob.banner.Hide();
 				Application.LoadLevelAsync(GameManager.levelnum);
 				levelcargado=true;
 			}
 			else{
-					barraloading.transform.localScale=new Vector3(WebGLLevelStreaming.GetStreamProgressForLevel(GameManager.levelnum),1,1);
+					barraloading.transform.localScale=new Vector3(Application.GetStreamProgressForLevel(GameManager.levelnum),1,1);
 				}
 			}
 		}

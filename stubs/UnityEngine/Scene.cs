@@ -186,6 +186,9 @@ public static class Application {
 	public static void LoadLevel(string name) { next = name; }
 	public static void LoadLevel(int index) { next = levels[index]; }
 	public static void LoadLevelAsync(int index) { LoadLevel(index); }
+	// every level is on disk here: one in the build is fully streamed, any other never streams
+	public static bool CanStreamedLevelBeLoaded(int levelIndex) { return levelIndex >= 0 && levelIndex < levels.Length; }
+	public static float GetStreamProgressForLevel(int levelIndex) { return CanStreamedLevelBeLoaded(levelIndex) ? 1 : 0; }
 	// no browser here
 	public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
 }
