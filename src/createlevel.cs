@@ -89,7 +89,7 @@ public class createlevel : MonoBehaviour {
 		else{
 			string vacio=string.Empty;
 			for(int p=0; p<15000;p+=50){
-				vacio+=string.Empty+p+",0,0\n";
+				vacio+=p+",0,0\n";
 			}
 			lineas = vacio.Split('\n');
 		}

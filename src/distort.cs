@@ -40,7 +40,6 @@ public class distort : MonoBehaviour {
 			mesh = child.GetComponent<MeshFilter>().mesh;
 			Vector3[] vertices;
 			vertices = mesh.vertices;
-		Color[] vcolors=new Color[vertices.Length];
 
 			for (int i=0; i<vertices.Length; i++) {
 				// y and z are both read from the world position of the vertex before it is changed.
@@ -61,7 +60,6 @@ public class distort : MonoBehaviour {
 			// 0.6 with intensity 1 gives (0.6 - 0.5) * 10 = 1.
 			float x=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).r,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).r,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10*intensidadecurvas;
 			float z=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).g,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).g,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10;
-				Vector3 pos=vertices[i];
 
 				vertices[i]-=Vector3.up*(1+vertices[i].y*anchocurvas*Mathf.Abs(x-0.5f)); // modificamos posicion eje forward del modelo para dejarlo recto
 			vertices[i]+=Vector3.left*vertices[i].y*x*cantidadx*intensidadecurvas; //colocamos en el mundo la curva
@@ -71,10 +69,9 @@ public class distort : MonoBehaviour {
 			}
 			mesh.vertices=vertices;
 			mesh.RecalculateBounds();
-		MeshCollider col;
 		// The collider is added only after the vertices are written, so it is built from the bent
 		// mesh.
-		col=(MeshCollider )child.gameObject.AddComponent(typeof(MeshCollider ));
+		child.gameObject.AddComponent(typeof(MeshCollider ));
 		child.GetComponent<MeshRenderer>().shadowCastingMode=UnityEngine.Rendering.ShadowCastingMode.Off;
 		// Height and depth are now carried by the vertices, so the piece's own y and z offsets are
 		// cleared.
@@ -86,17 +83,14 @@ public class distort : MonoBehaviour {
 
 	}
 	IEnumerator Childvcolorize(Transform  child){
-		int delay=0;
 		// The one-second wait lets the other pieces get their colliders before any rays are cast.
 		// After that, every vertex is done in a single frame.
 		yield return new WaitForSeconds(1);
 		Mesh mesh=child.GetComponent<MeshFilter>().mesh;
 		Vector3 sundir=GameManager.gamemanager.sun.forward;
-		Renderer renderer = child.GetComponent<MeshRenderer>();
 		Vector3[] vertices=mesh.vertices;
 		Color[] vcolors=new Color[vertices.Length];
 		int i=-1;
-		int wait=0;
 		
 		while(i<vertices.Length-1){
 			i+=1;
@@ -111,7 +105,6 @@ public class distort : MonoBehaviour {
 			
 			for(int h=0; h<hits.Length;h++){
 				if(hits[h].collider.isTrigger==false){
-					h=hits.Length;
 					// The weight is (angle/180 + normal.z) * 0.5. An angle of 90 with normal.z 0
 					// gives 0.25.
 					vcolors[i]*=Color.Lerp(Color.white,createlevel.instance.shadowColorTransparencia,(Vector3.Angle(mesh.normals[i],sundir)/180+mesh.normals[i].z)*0.5f);
@@ -120,7 +113,6 @@ public class distort : MonoBehaviour {
 			}
 			for(int h=0; h<hits2.Length;h++){
 				if(hits2[h].collider.isTrigger==false){
-					h=hits2.Length;
 					vcolors[i]*=Color.Lerp(Color.white,createlevel.instance.shadowColor,(Vector3.Angle(mesh.normals[i],sundir)/180+mesh.normals[i].z)*0.5f);
 					break;
 				}
@@ -128,8 +120,6 @@ public class distort : MonoBehaviour {
 			if(mesh.colors.Length>1){
 				vcolors[i].a=mesh.colors[i].a;
 			}
-
-			wait=wait+1;
 		}
 		mesh.colors=vcolors;
 	}

@@ -26,7 +26,6 @@ public class distort2 : MonoBehaviour {
 				mesh = child.GetComponent<MeshFilter>().mesh;
 				Vector3[] vertices;
 				vertices = mesh.vertices;
-				Color[] vcolors=new Color[vertices.Length];
 				
 				// Unlike distort, world y and z are kept on their own axes, and the bend is
 				// applied along forward. The red value is not multiplied by IntensidadDeCurvas
@@ -44,7 +43,6 @@ public class distort2 : MonoBehaviour {
 				
 				float x=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).r,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).r,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10;
 					float z=((Mathf.Lerp(level.GetPixel( Mathf.FloorToInt(nipos),Mathf.FloorToInt(nipos/2048)).g,level.GetPixel(Mathf.CeilToInt(nipos) ,Mathf.FloorToInt(nipos/2048)).g,(nipos)-Mathf.Ceil(nipos)))-0.5f)*10;
-					Vector3 pos=vertices[i];
 					
 					vertices[i]-=Vector3.forward*(1+vertices[i].z*anchocurvas*Mathf.Abs(x-0.5f)); // modificamos posicion eje forward del modelo para dejarlo recto
 					vertices[i]+=Vector3.left*vertices[i].z*x*cantidadx; //colocamos en el mundo la curva

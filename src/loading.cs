@@ -11,7 +11,7 @@ public class loading : MonoBehaviour {
 		Time.timeScale=1;
 	}
 	void Update () {
-		delay+=1*Time.deltaTime;
+		delay+=Time.deltaTime;
 		// While an interstitial exists, loading waits 8 seconds, or starts at once if the ad is
 		// ready, since delay jumps to 100. With no interstitial, the level loads immediately.
 		if(Admob.interstitial!=null){
