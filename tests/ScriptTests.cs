@@ -8,8 +8,8 @@ using Xunit;
 // the scripts share static state, as in Unity: one test at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
-	public JobTests() {
+public class ScriptTests {
+	public ScriptTests() {
 		Host.Load("pista");
 		Application.levels = new[] { "menu", "loading", "pista" };
 		PlayerCar.puntos = null;
